@@ -15,10 +15,11 @@ namespace SYNC_Telephony
         {
             Exception exc = Server.GetLastError();
 
-            // Handle specific exception.
-            var httpException = exc as HttpException ?? exc.InnerException as HttpException;
+            // Handle specific exception. The request-size error can arrive wrapped in an
+            // HttpUnhandledException (itself an HttpException), so the inner exception comes first.
+            var httpException = exc.InnerException as HttpException ?? exc as HttpException;
 
-            // Only HttpExceptions, directly or as inner exception, are handled; everything else
+            // Only HttpExceptions, as inner exception or directly, are handled; everything else
             // falls through to default error handling.
             if (httpException == null)
                 return;
@@ -29,6 +30,7 @@ namespace SYNC_Telephony
                 // limit.
                 case 3004: // Raised when the posted content is too large.
                     Response.Write("Too big a file, dude");
+                    Server.ClearError();
                     break;
             }
         }

@@ -90,13 +90,22 @@ namespace SYNC_Telephony
             }
         }
         /// <summary>
-        /// Performs the actual edit operation.
+        /// Performs the actual edit operation on the rows the grid holds, matched by PHONENUMBER.
         /// </summary>
         protected void EditAction(String eventType, object record)
         {
 
             try
             {
+                List<Dictionary<string, object>> rows = mainGrid.DataSource;
+                Dictionary<string, object> row = (Dictionary<string, object>)record;
+                int index = rows.FindIndex(r => Equals(r["PHONENUMBER"], row["PHONENUMBER"]));
+                switch (eventType)
+                {
+                    case "edit": rows[index] = row; break;
+                    case "add": rows.Add(row); break;
+                    case "delete": rows.RemoveAt(index); break;
+                }
             }
             catch (Exception ex)
             {
