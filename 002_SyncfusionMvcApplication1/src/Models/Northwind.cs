@@ -26,8 +26,6 @@ namespace SyncfusionMvcApplication1.Models
         [Column]
         public int OrderID { get; set; }
         [Column]
-        public string CustomerID { get; set; }
-        [Column]
         public string ShipCountry { get; set; }
         [Column]
         public double? Freight { get; set; }

@@ -3,8 +3,6 @@ namespace SyncfusionMvcApplication1.Models
     public partial class Order
     {
         public int OrderID { get; set; }
-        public string CustomerID { get; set; }
-        public int? EmployeeID { get; set; }
         public string ShipCountry { get; set; }
         public double? Freight { get; set; }
     }
