@@ -97,14 +97,11 @@ namespace Sites.Tests
         }
 
         [Fact]
-        public void ExcelExportWithoutJsonSendsNoFile()
+        public void ExcelExportWithoutJsonAnswersAnError()
         {
-            var client = new WebClient();
-            var rows = ApiRows();
             var model = Json.Serialize(new { dataSource = new { dataSource = new { url = "api/main1" } } });
-            var page = PostGridEvent(client, rows, "excelExport", new { model });
-            Assert.StartsWith("text/html", client.ResponseHeaders["Content-Type"]);
-            Assert.Equal(49, HeldRows(page).Count);
+            var error = Assert.Throws<WebException>(() => PostGridEvent(new WebClient(), ApiRows(), "excelExport", new { model }));
+            Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse)error.Response).StatusCode);
         }
 
         [Fact]

@@ -30,8 +30,8 @@ namespace SYNC_Telephony
             EditAction(e.EventType, ((Dictionary<string, object>)e.Arguments)["data"]);
         }
         /// <summary>
-        /// Any failure during parsing or export is swallowed, so the client receives no file and no
-        /// error.
+        /// A failure during parsing or export is passed on to ASP.NET's error handling, which reports
+        /// it, so the client receives an error answer instead of nothing.
         /// </summary>
         protected void mainGrid_ServerExcelExporting(object sender, GridEventArgs e)
         {
@@ -47,8 +47,9 @@ namespace SYNC_Telephony
                 // rows the client posted; currentData is still null if no "json" entry was found.
                 excelExport.Export(this.mainGrid.Model, currentData, "Export.xlsx", ExcelVersion.Excel2010, true, true, "flat-lime");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
+                throw;
             }
         }
 

@@ -10,11 +10,11 @@ namespace SyncfusionMvcApplication1
     {
         public ActionResult Chart()
         {
-            // The data context is never disposed here.
             var ds = new NorthwindDataContext();
             // ToList runs the query now, so the view gets loaded rows rather than a deferred
             // query.
             List<OrdersView> data = ds.OrdersViews.ToList();
+            ds.Dispose();
             ViewBag.datasource = data;
             return View();
         }

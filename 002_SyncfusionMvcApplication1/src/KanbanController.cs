@@ -92,6 +92,13 @@ namespace SyncfusionMvcApplication1
             List<Task> crud_data = db.Tasks.ToList();
             return Json(crud_data, JsonRequestBehavior.AllowGet);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                db.Dispose();
+            base.Dispose(disposing);
+        }
     }
     //DataResult return class
     public class DataResult

@@ -429,7 +429,7 @@ namespace Syncfusion.DocIO.DLS
                 this.m_writer.WriteEndElement();
 
                 pair.Key = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/package";
-                pair.Value = "../embeddings/" + embeddingsFileName + ".xlsx";
+                pair.Value = "../embeddings/" + embeddingsFileName + extention;
                 chartUserShapesId = this.NextChartElementsRelationId();
                 this.ChartRelations.Add(chartUserShapesId, pair);
                 // The externalData mapping tells the chart serializer which relation id to
@@ -854,6 +854,9 @@ namespace Syncfusion.DocIO.DLS
 
             string used;
             SerializeFontTable(out used);
+            m_writer.WriteEndElement();
+
+            m_writer.WriteEndElement();
         }
 
         /// <summary>

@@ -560,7 +560,7 @@ namespace Syncfusion.DocIO.DLS
             // The active sheet, shared strings and styles are removed from the package first and
             // then written again from the chart's workbook data, so the old and new parts do not
             // clash.
-            archive.RemoveItem("xl/worksheets/sheet" + (chart.Workbook.ActiveSheetIndex + 1) + ".xml");
+            archive.RemoveItem("xl/worksheets/sheet" + (chart.Workbook.ActiveSheetIndex != -1 ? chart.Workbook.ActiveSheetIndex + 1 : 1) + ".xml");
             archive.RemoveItem("xl/sharedStrings.xml");
             archive.RemoveItem("xl/styles.xml");
             MemoryStream styleStream = new MemoryStream();
@@ -662,10 +662,10 @@ namespace Syncfusion.DocIO.DLS
         {
             IWorksheets sheets = chart.Workbook.Worksheets;
             WorksheetImpl sheet = null;
-            // When ActiveSheetIndex is not below the sheet count, the first sheet is used instead.
-            // With no sheets at all, nothing is written.
+            // When ActiveSheetIndex is -1 or not below the sheet count, the first sheet is used
+            // instead. With no sheets at all, nothing is written.
             if (sheets.Count > 0)
-                sheet = sheets.Count > chart.Workbook.ActiveSheetIndex ? sheets[chart.Workbook.ActiveSheetIndex] as WorksheetImpl : sheets[0] as WorksheetImpl;
+                sheet = chart.Workbook.ActiveSheetIndex != -1 && sheets.Count > chart.Workbook.ActiveSheetIndex ? sheets[chart.Workbook.ActiveSheetIndex] as WorksheetImpl : sheets[0] as WorksheetImpl;
 
             if (sheet != null)
             {

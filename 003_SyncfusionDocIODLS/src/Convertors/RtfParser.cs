@@ -18,7 +18,7 @@ namespace Syncfusion.DocIO.DLS.Convertors
 		{
 			if (m_bIsPicture && !m_bIsShapePicture)
 				ParsePictureToken(token, tokenKey, tokenValue);
-			if (m_bIsPicture && m_bIsShapePicture)
+			else if (m_bIsPicture && m_bIsShapePicture)
 			{
 				if (token.Contains("pic") || token.StartsWith("bin"))
 					ParsePictureToken(token, tokenKey, tokenValue);
@@ -124,7 +124,7 @@ namespace Syncfusion.DocIO.DLS.Convertors
 						  m_document.ViewSetup.DocumentViewType = DocumentViewType.None;
 						  break;
 					  case 1:
-						  m_document.ViewSetup.DocumentViewType = DocumentViewType.NormalLayout;
+						  m_document.ViewSetup.DocumentViewType = DocumentViewType.PrintLayout;
 						  break;
 					  case 2:
 						  m_document.ViewSetup.DocumentViewType = DocumentViewType.OutlineLayout;
@@ -133,10 +133,10 @@ namespace Syncfusion.DocIO.DLS.Convertors
 						  m_document.ViewSetup.DocumentViewType = DocumentViewType.PrintLayout;
 						  break;
 					  case 4:
-						  m_document.ViewSetup.DocumentViewType = DocumentViewType.WebLayout;
+						  m_document.ViewSetup.DocumentViewType = DocumentViewType.NormalLayout;
 						  break;
 					  case 5:
-						  m_document.ViewSetup.DocumentViewType = DocumentViewType.OutlineLayout;
+						  m_document.ViewSetup.DocumentViewType = DocumentViewType.WebLayout;
 						  break;
 					  }
 					  break;
