@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Http;
+using System.Web.Management;
 using System.Web.Routing;
 
 namespace SYNC_Telephony
@@ -28,7 +29,7 @@ namespace SYNC_Telephony
             {
                 // 3004 is the web event code for posted content above the configured request size
                 // limit.
-                case 3004: // Raised when the posted content is too large.
+                case WebEventCodes.RuntimeErrorPostTooLarge: // Raised when the posted content is too large.
                     Response.Write("Too big a file, dude");
                     Server.ClearError();
                     break;
