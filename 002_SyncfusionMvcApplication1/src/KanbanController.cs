@@ -68,10 +68,10 @@ namespace SyncfusionMvcApplication1
             {
                 foreach (var temp in changed)
                 {
-                    Task orders = db.Tasks.Where(o => o.Id == temp.Id).SingleOrDefault();
-                    if (orders != null)
+                    Task task = db.Tasks.Where(o => o.Id == temp.Id).SingleOrDefault();
+                    if (task != null)
                     {
-                        db.Entry(orders).CurrentValues.SetValues(temp);
+                        db.Entry(task).CurrentValues.SetValues(temp);
                     }
                 }
             }
