@@ -263,9 +263,7 @@ namespace Syncfusion.DocIO.DLS.Convertors
 							CurrentComment = new WComment(m_document);
 						if (tokenValue != null)
 						{
-							string init = tokenValue;
-							if (init != null)
-								CurrentComment.Format.UserInitials = init;
+							CurrentComment.Format.UserInitials = tokenValue;
 						}
 					  break;
 					case @"atnauthor":
@@ -273,9 +271,7 @@ namespace Syncfusion.DocIO.DLS.Convertors
 						{
 							if (CurrentComment == null)
 								CurrentComment = new WComment(m_document);
-							string user = tokenValue;
-							if (user != null)
-								CurrentComment.Format.User = user;
+							CurrentComment.Format.User = tokenValue;
 						}
 					  break;
 					case @"annotation":
@@ -533,10 +529,10 @@ namespace Syncfusion.DocIO.DLS.Convertors
                     break;
 					case @"sl-":
 						m_bIsLinespacingRule = true;
-						float lineSpacing1 = ExtractTwipsValue(tokenValue);
-						if (lineSpacing1 == 0)
+						float exactLineSpacing = ExtractTwipsValue(tokenValue);
+						if (exactLineSpacing == 0)
 							return;
-						m_currParagraphFormat.SetPropertyValue(52, -lineSpacing1);
+						m_currParagraphFormat.SetPropertyValue(52, -exactLineSpacing);
 						m_currParagraphFormat.LineSpacingRule = LineSpacingRule.Exactly;
 					  break;
 					case @"slmult":
@@ -739,8 +735,8 @@ namespace Syncfusion.DocIO.DLS.Convertors
 						m_currParagraphFormat.SetPropertyValue(2, leftInd);
 					  break;
 					case @"li-":
-                        firstLineIndent = ExtractTwipsValue(tokenValue);
-						m_currParagraphFormat.SetPropertyValue(2, -firstLineIndent);
+                        leftInd = ExtractTwipsValue(tokenValue);
+						m_currParagraphFormat.SetPropertyValue(2, -leftInd);
 					  break;
 					case @"culi":
 					  break;
@@ -749,8 +745,8 @@ namespace Syncfusion.DocIO.DLS.Convertors
 						m_currParagraphFormat.SetPropertyValue(3, rightIndent);
 					  break;
 					case @"ri-":
-                        firstLineIndent = ExtractTwipsValue(tokenValue);
-						m_currParagraphFormat.SetPropertyValue(3, -firstLineIndent);
+                        rightIndent = ExtractTwipsValue(tokenValue);
+						m_currParagraphFormat.SetPropertyValue(3, -rightIndent);
 					  break;
 					case @"curi":
 					  break;
