@@ -179,12 +179,12 @@ namespace Syncfusion.DocIO.DLS
             foreach (KeyValuePair<string, Relations> rel in customXMLContainer.Relations)
             {
                 int id = 1;
-                string controlKey = rel.Key;
+                string propsTarget = rel.Key;
                 // The props target is derived from the rels name. For example,
                 // "customXml/_rels/item1.xml.rels" becomes "item1.xml", and inserting at index 4
                 // gives "itemProps1.xml". This requires the stripped name to start with a
                 // four-character stem such as "item".
-                controlKey = controlKey.Replace("customXml/_rels/", "").Replace(".rels", "").Insert(4, "Props");
+                propsTarget = propsTarget.Replace("customXml/_rels/", "").Replace(".rels", "").Insert(4, "Props");
                 m_writer.WriteStartElement("pkg", "part", null);
                 m_writer.WriteAttributeString("pkg", "name", null, @"/" + rel.Key);
                 m_writer.WriteAttributeString("pkg", "contentType", null, @"application/vnd.openxmlformats-package.relationships+xml");
@@ -193,23 +193,23 @@ namespace Syncfusion.DocIO.DLS
                 m_writer.WriteAttributeString("pkg", "padding", null, "256");
                 m_writer.WriteStartElement("pkg", @"xmlData", null);
                 m_writer.WriteStartElement("Relationships", @"http://schemas.openxmlformats.org/package/2006/relationships");
-                SerializeRelationShip(rel.Value.DataStream, "rId" + id.ToString(), @"http://schemas.openxmlformats.org/officeDocument/2006/relationships/customXmlProps", controlKey);
+                SerializeRelationShip(rel.Value.DataStream, "rId" + id.ToString(), @"http://schemas.openxmlformats.org/officeDocument/2006/relationships/customXmlProps", propsTarget);
                 m_writer.WriteEndElement();
                 m_writer.WriteEndElement();
                 m_writer.WriteEndElement();
             }
 
             //Write customXML.
-            foreach (KeyValuePair<string, Part> control in customXMLContainer.XmlParts)
+            foreach (KeyValuePair<string, Part> xmlPart in customXMLContainer.XmlParts)
             {
                 m_writer.WriteStartElement("pkg", "part", null);
-                m_writer.WriteAttributeString("pkg", "name", null, @"/customXml/" + control.Key);
+                m_writer.WriteAttributeString("pkg", "name", null, @"/customXml/" + xmlPart.Key);
                 // A props part carries the customXmlProperties type. Any other part under
                 // customXml is written as plain application/xml.
-                m_writer.WriteAttributeString("pkg", "contentType", null, control.Key.Contains("itemProps") ? @"application/vnd.openxmlformats-officedocument.customXmlProperties+xml" : @"application/xml");
+                m_writer.WriteAttributeString("pkg", "contentType", null, xmlPart.Key.Contains("itemProps") ? @"application/vnd.openxmlformats-officedocument.customXmlProperties+xml" : @"application/xml");
                 m_writer.WriteAttributeString("pkg", "padding", null, "32");
                 m_writer.WriteStartElement("pkg", @"xmlData", null);
-                Stream dataStream = control.Value.DataStream;
+                Stream dataStream = xmlPart.Value.DataStream;
                 m_writer.WriteAttributeString("pkg", "originalXmlEncoding", null, "no");
                 if (dataStream != null && dataStream.Length > 0)
                 {
@@ -422,8 +422,8 @@ namespace Syncfusion.DocIO.DLS
                 // whole workbook must be copied from its first byte.
                 excelStream.Position = 0;
                 excelStream.Read(bytes, 0, bytes.Length);
-                String hexBytes = Convert.ToBase64String(bytes);
-                this.m_writer.WriteRaw(hexBytes);
+                String base64Data = Convert.ToBase64String(bytes);
+                this.m_writer.WriteRaw(base64Data);
 
                 this.m_writer.WriteEndElement();
                 this.m_writer.WriteEndElement();
@@ -474,13 +474,13 @@ namespace Syncfusion.DocIO.DLS
         /// Value is DictionaryEntry. Key of the dictionary entry is relation type,
         /// Value is relation target.
         /// </param>
-        private void SerializeWordMLChartElementRelations(Dictionary<string, System.Collections.DictionaryEntry> relations, string OccurrenceOfChart)
+        private void SerializeWordMLChartElementRelations(Dictionary<string, System.Collections.DictionaryEntry> relations, string chartRelationId)
         {
             MemoryStream stream = new MemoryStream();
             m_writer.WriteStartElement("pkg", "part", null);
             // The rels part name is paired with the chart part. For example, "rId5" gives
             // "/word/charts/_rels/chart5.xml.rels".
-            string partPath = "/word/charts/_rels/chart" + OccurrenceOfChart.Replace("rId", "") + ".xml.rels";
+            string partPath = "/word/charts/_rels/chart" + chartRelationId.Replace("rId", "") + ".xml.rels";
             m_writer.WriteAttributeString("pkg", "name", null, partPath);
             m_writer.WriteAttributeString("pkg", "contentType", null, "application/vnd.openxmlformats-package.relationships+xml");
             m_writer.WriteStartElement("pkg", "xmlData", null);
@@ -601,8 +601,8 @@ namespace Syncfusion.DocIO.DLS
 
                         m_writer.WriteStartElement("pkg", "binaryData", null);
                         byte[] bytes = imageRecord.ImageBytes;
-                        String hexBytes = Convert.ToBase64String(bytes);
-                        m_writer.WriteRaw(hexBytes);
+                        String base64Data = Convert.ToBase64String(bytes);
+                        m_writer.WriteRaw(base64Data);
                         m_writer.WriteEndElement();
 
                         m_writer.WriteEndElement();
@@ -722,7 +722,7 @@ namespace Syncfusion.DocIO.DLS
             foreach (KeyValuePair<string, string> pair in fontRelations)
             {
                 string id = pair.Value;
-                SerializeRelationShip(fontRelStream, "rId" + id, @"http://schemas.openxmlformats.org/officeDocument/2006/relationships/font", pair.Key.ToString());
+                SerializeRelationShip(fontRelStream, "rId" + id, @"http://schemas.openxmlformats.org/officeDocument/2006/relationships/font", pair.Key);
             }
             m_writer.WriteEndElement();
             m_writer.WriteEndElement();
@@ -741,7 +741,7 @@ namespace Syncfusion.DocIO.DLS
 
                             // Embedded font keys are relative to the word folder. For example,
                             // "fonts/font1.odttf" gives "/word/fonts/font1.odttf".
-                            string fileNamePath = @"/word/" + fontStream.Key.ToString();
+                            string fileNamePath = @"/word/" + fontStream.Key;
                             m_writer.WriteStartElement("pkg", "part", null);
                             m_writer.WriteAttributeString("pkg", "name", null, fileNamePath);
                             m_writer.WriteAttributeString("pkg", "contentType", null, @"application/vnd.openxmlformats-officedocument.obfuscatedFont");
@@ -750,8 +750,8 @@ namespace Syncfusion.DocIO.DLS
                             // The cast requires the font data to be a MemoryStream. Its bytes are
                             // embedded exactly as stored.
                             MemoryStream dataStream = (MemoryStream)entry.Value;
-                            string imageData = System.Convert.ToBase64String(dataStream.ToArray());
-                            m_writer.WriteRaw(imageData);
+                            string fontData = System.Convert.ToBase64String(dataStream.ToArray());
+                            m_writer.WriteRaw(fontData);
                             m_writer.WriteEndElement();
 
                             m_writer.WriteEndElement();  

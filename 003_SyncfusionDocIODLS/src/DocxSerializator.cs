@@ -127,14 +127,14 @@ namespace Syncfusion.DocIO.DLS
         {
             // The first entry is only the starting edge and is never written as a column of its
             // own.
-            float previousWidth = grid[0];
-            float curWidth = 0f;
+            float previousPosition = grid[0];
+            float currentPosition = 0f;
 
             for (int i = 1, count = grid.Count; i < count; i++)
             {
-                curWidth = grid[i];
-                SerializeGridColumn(curWidth - previousWidth);
-                previousWidth = curWidth;
+                currentPosition = grid[i];
+                SerializeGridColumn(currentPosition - previousPosition);
+                previousPosition = currentPosition;
             }
         }
         private void SerializeGridColumn(float colWidth)
@@ -268,7 +268,7 @@ namespace Syncfusion.DocIO.DLS
 
             // When SerializeTrackChange opens a wrapper element for the item, it returns true, and
             // that element is closed after the item at the end of this method.
-            bool IsWtire = SerializeTrackChange(item);
+            bool hasTrackChangeWrapper = SerializeTrackChange(item);
             switch (item.EntityType)
             {
                 case EntityType.Break:
@@ -378,7 +378,7 @@ namespace Syncfusion.DocIO.DLS
                     SerializeTextRange(item);
                     break;
             }
-            if (IsWtire)
+            if (hasTrackChangeWrapper)
                 m_writer.WriteEndElement();
         }
         private void SerializeChart(WChart chart)
@@ -485,8 +485,8 @@ namespace Syncfusion.DocIO.DLS
                         // The number in the id becomes the file name, so "rId7" becomes
                         // charts/chart7.xml.
                         filename = "charts/chart" + id.Replace("rId", "") + ".xml";
-                        string contentType = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart";
-                        SerializeRelationShip(docRelStream, id, contentType, filename);
+                        string relationshipType = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart";
+                        SerializeRelationShip(docRelStream, id, relationshipType, filename);
                 }
             }
         }
@@ -568,9 +568,9 @@ namespace Syncfusion.DocIO.DLS
 
             MemoryStream sheetStream = new MemoryStream();
 
-            using (XmlWriter writer1 = XmlWriter.Create(sheetStream))
+            using (XmlWriter sheetWriter = XmlWriter.Create(sheetStream))
             {
-                this.SerializeWorksheet(writer1, chart, sheetStream, styles);
+                this.SerializeWorksheet(sheetWriter, chart, sheetStream, styles);
             }
 
             // An ActiveSheetIndex of -1 falls back to sheet1.xml.
@@ -620,7 +620,7 @@ namespace Syncfusion.DocIO.DLS
             return string.Format("rId{0}", (++m_chartElementsRelationId));
         }
 
-        private void SerializeChartElementRelations(Dictionary<string, DictionaryEntry> relations, string OccurrenceOfChart)
+        private void SerializeChartElementRelations(Dictionary<string, DictionaryEntry> relations, string chartRelationId)
         {
             MemoryStream stream = new MemoryStream();
             XmlWriter XmlWriter = CreateWriter(stream);
@@ -629,14 +629,14 @@ namespace Syncfusion.DocIO.DLS
 
             foreach (string r in relations.Keys)
             {
-                DictionaryEntry rel = (DictionaryEntry)relations[r];
+                DictionaryEntry rel = relations[r];
                 SerializeChartElementRelation(XmlWriter, r, rel.Key.ToString(), rel.Value.ToString());
             }
 
             XmlWriter.WriteEndElement();
             XmlWriter.Flush();
 
-            string filename = "word/charts/_rels/chart" + OccurrenceOfChart.Replace("rId", "") + ".xml.rels";
+            string filename = "word/charts/_rels/chart" + chartRelationId.Replace("rId", "") + ".xml.rels";
             m_archive.AddItem(filename, stream, false, FileAttributes.Archive);
 
         }
@@ -723,9 +723,7 @@ namespace Syncfusion.DocIO.DLS
 
             writer.WriteAttributeString("r", row.ToString());
 
-            string spans;
-            int first = sheet.FirstColumn;
-            spans = first.ToString() + ':' + sheet.LastColumn;
+            string spans = sheet.FirstColumn.ToString() + ':' + sheet.LastColumn;
             writer.WriteAttributeString("spans", spans);
             SerializeCells(writer, sheet, cellTag, row);
 
